@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "ScriptObject/LanguageObject")]
+public class LanguageObject : ScriptableObject {
+    public List<LanguageData> languageDataList;
+
+    public List<LanguageData> GetCurLanguageList() {
+        return languageDataList;
+    }
+}

@@ -1,0 +1,10 @@
+public enum LanguageType {
+    ENGLISH,
+    TRADITIONCN,
+    JAPAN,
+    KOREA,
+    THAI,
+    VIETNAMESE,
+    FRENCH,
+    PORTUGUESE
+}
