@@ -102,7 +102,7 @@ public class GiftPackagePanel : MonoBehaviour
         // Coins are added only when the video reports success.
         if (result)
         {
-            UserDataManager.Instance.ChangeCoin(addDollarNum);
+            ShowVedioAdComplete();
         }
     }
     public void ShowVedioAdComplete()

@@ -40,6 +40,7 @@ public class MainUi : MonoBehaviour
         AudioManager.Instance.AddSource(Camera.main.GetComponent<AudioSource>());
         AudioManager.Instance.RefreshAudioSources();
         CheckOpenSignPanel();
+        LoginAndExitManager.Instance.Login(RefreshInputNameShow);
 
     }
 
