@@ -82,14 +82,13 @@ namespace UnityEngine {
         }
 
         /// <summary>
-        /// For the tests: destroys the whole scene, drops pending calls and deletes the saved prefs.
+        /// For the tests: destroys the whole scene and drops pending calls, as when the game stops.
         /// </summary>
         public static void Clear() {
             roots.ToList().ForEach(DestroyNow);
             destroyQueue.Clear();
             pending.Clear();
             nextKeyUp = null;
-            PlayerPrefs.DeleteAll();
         }
 
         internal static void Schedule(MonoBehaviour owner, string method, IEnumerator routine, float delay) {
