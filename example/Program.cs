@@ -65,7 +65,7 @@ public static class Program {
                     target.GetComponent<InputField>().text = arg.Substring(path.Length).Trim();
                 }
                 break;
-            case "key":
+            case "key" when arg == "escape":
                 EngineHost.ReleaseKey(KeyCode.Escape);
                 break;
             case "wait":
