@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -22,7 +23,7 @@ public class GiftPackagePanel : MonoBehaviour
     /// <summary>
     /// Next time the video gift may be claimed; MainUi reads it too. With nothing stored it is
     /// DateTime.MinValue, so the gift counts as available. Written with ToString and read with
-    /// Convert.ToDateTime, both using the current culture.
+    /// Convert.ToDateTime, both using the invariant culture, so a change of locale reads it the same.
     /// </summary>
     public static DateTime NextAdTime
     {
@@ -33,12 +34,12 @@ public class GiftPackagePanel : MonoBehaviour
             {
                 return DateTime.MinValue;
             }
-            return Convert.ToDateTime(ts_str);
+            return Convert.ToDateTime(ts_str, CultureInfo.InvariantCulture);
 
         }
         set
         {
-            PlayerPrefs.SetString(NEXT_AD_GIFT_TIME, value.ToString());
+            PlayerPrefs.SetString(NEXT_AD_GIFT_TIME, value.ToString(CultureInfo.InvariantCulture));
         }
     }
     // Use this for initialization
@@ -92,10 +93,12 @@ public class GiftPackagePanel : MonoBehaviour
     public void OnClickAdButton(GameObject objs)
     {
         //take ad to get diamond
+        if (isTimingAd)
+        {
+            return;
+        }
         PlatformControl.sdkCallBack = ShowVideoCallBack;
         PlatformControl.Instance.SDKCallBack(ADTYPE.REWARD);
-        SingletonMonoBehaviour<AdsManager>.Instance.videoCallBack = ShowVideoCallBack;
-        SingletonMonoBehaviour<AdsManager>.Instance.ShowVedioAd(-4);
     }
     public void ShowVideoCallBack(bool result)
     {

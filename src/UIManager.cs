@@ -43,16 +43,16 @@ public class UIManager {
     }
 
     /// <summary>
-    /// The first call stores its own time, with the same ToString / Convert.ToDateTime pattern as
-    /// GiftPackagePanel.NextAdTime; later calls read it back.
+    /// The first call stores its own time, in the invariant culture as GiftPackagePanel.NextAdTime;
+    /// later calls read it back.
     /// </summary>
     public System.DateTime GetFirstLoginDayTime() {
         string ts_str = PlayerPrefs.GetString(FIRST_LOGIN_DAY_TIME, string.Empty);
         if (ts_str == string.Empty) {
             var now = System.DateTime.Now;
-            PlayerPrefs.SetString(FIRST_LOGIN_DAY_TIME, now.ToString());
+            PlayerPrefs.SetString(FIRST_LOGIN_DAY_TIME, now.ToString(System.Globalization.CultureInfo.InvariantCulture));
             return now;
         }
-        return System.Convert.ToDateTime(ts_str);
+        return System.Convert.ToDateTime(ts_str, System.Globalization.CultureInfo.InvariantCulture);
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for the ad networks: prints the interstitials it is asked for. Rewarded videos come through
-// PlatformControl in this build, so ShowVedioAd answers false and nothing is granted twice.
-using System;
+// PlatformControl.
 using UnityEngine;
 
 /// <summary>
@@ -12,14 +11,8 @@ public class HttpData {
 
 public class AdsManager : SingletonMonoBehaviour<AdsManager> {
     public HttpData curHttpData = new HttpData();
-    public Action<bool> videoCallBack;
 
     public void ShowInsertAd(int type) {
         Debug.Log("AdsManager: shows an interstitial ad (" + type + ")");
-    }
-
-    public void ShowVedioAd(int type) {
-        Debug.Log("AdsManager: no rewarded video here (" + type + ")");
-        videoCallBack(false);
     }
 }

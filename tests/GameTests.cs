@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -122,7 +123,8 @@ public class GameTests {
     public void GiftClaimPaysOnceAndStartsTheCooldown() {
         Run("click " + Menu + "Buttons/giftPackageButton");
         Assert.Equal("+100", TextOf(Gift + "/diamondAddNum"));
-        Run("click " + Gift + "/adButton");
+        // The second click falls in the cooldown that the first one starts.
+        Run("click " + Gift + "/adButton", "click " + Gift + "/adButton");
         Assert.Equal(100, UserDataManager.Instance.Coin);
         Assert.Matches("^01:(29:5[0-9]|30:00)$", TextOf(Gift + "/adButton/timingText"));
         Assert.True(Shown(Menu + "Buttons/giftPackageButton/Text"));
@@ -295,13 +297,13 @@ public class GameTests {
     [Fact]
     public void SignPanelOpensOnceARunWithinSevenDaysOfTheFirstLogin() {
         UIManager.Instance.HaveOpenSign = false;
-        PlayerPrefs.SetString("FIRST_LOGIN_DAY_TIME", DateTime.Now.AddDays(-7).ToString());
+        PlayerPrefs.SetString("FIRST_LOGIN_DAY_TIME", DateTime.Now.AddDays(-7).ToString(CultureInfo.InvariantCulture));
         Restart();
         Assert.True(Shown("Canvas/UI_SIGN_PANEL(Clone)"));
         Restart();
         Assert.False(Shown("Canvas/UI_SIGN_PANEL(Clone)"));
         UIManager.Instance.HaveOpenSign = false;
-        PlayerPrefs.SetString("FIRST_LOGIN_DAY_TIME", DateTime.Now.AddDays(-8).ToString());
+        PlayerPrefs.SetString("FIRST_LOGIN_DAY_TIME", DateTime.Now.AddDays(-8).ToString(CultureInfo.InvariantCulture));
         Restart();
         Assert.False(Shown("Canvas/UI_SIGN_PANEL(Clone)"));
     }
