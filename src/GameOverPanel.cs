@@ -17,6 +17,7 @@ public class GameOverPanel : MonoBehaviour
     GameObject shopButton;
     GameObject nativeAD;
     private string[] nativeInfo;
+    private Sprite adSprite;
     // Use this for initialization
     private void Awake()
     {
@@ -166,10 +167,27 @@ public class GameOverPanel : MonoBehaviour
             // corner.
             Sprite sp = Sprite.Create(texture2D, new Rect(0, 0, texture2D.width, texture2D.height), new Vector2(0, 0));
             nativeAD.GetComponent<Image>().sprite = sp;
+            ReleaseAdSprite();
+            adSprite = sp;
             Debug.LogError("GetImage===" + url);
             // The ad object is shown only after a download without error; otherwise it keeps its
             // previous state.
             nativeAD.SetActive(true);
         }
+        www.Dispose();
+    }
+    // The ad image's sprite and texture were made in GetImage, so they go when it is replaced or
+    // the panel is destroyed.
+    void ReleaseAdSprite()
+    {
+        if (adSprite != null)
+        {
+            Destroy(adSprite.texture);
+            Destroy(adSprite);
+        }
+    }
+    private void OnDestroy()
+    {
+        ReleaseAdSprite();
     }
 }

@@ -19,6 +19,7 @@ public class SettingPanel : MonoBehaviour
     GameObject userProtocol;
     GameObject nativeAD;
     private string[] nativeInfo;
+    private Sprite adSprite;
 
     private void Awake()
     {
@@ -91,9 +92,26 @@ public class SettingPanel : MonoBehaviour
             Texture2D texture2D = www.texture;
             Sprite sp = Sprite.Create(texture2D, new Rect(0, 0, texture2D.width, texture2D.height), new Vector2(0, 0));
             nativeAD.GetComponent<Image>().sprite = sp;
+            ReleaseAdSprite();
+            adSprite = sp;
             Debug.LogError("GetImage===" + url);
             nativeAD.SetActive(true);
         }
+        www.Dispose();
+    }
+    // The ad image's sprite and texture were made in GetImage, so they go when it is replaced or
+    // the panel is destroyed.
+    void ReleaseAdSprite()
+    {
+        if (adSprite != null)
+        {
+            Destroy(adSprite.texture);
+            Destroy(adSprite);
+        }
+    }
+    private void OnDestroy()
+    {
+        ReleaseAdSprite();
     }
     // Update is called once per frame
     void Update()

@@ -9,7 +9,7 @@ using UnityEngine.EventSystems;
 namespace UnityEngine {
     public static class EngineHost {
         internal static readonly List<GameObject> roots = new List<GameObject>();
-        internal static readonly List<GameObject> destroyQueue = new List<GameObject>();
+        internal static readonly List<Object> destroyQueue = new List<Object>();
         private static readonly List<Pending> pending = new List<Pending>();
         private static double time;
         private static KeyCode? nextKeyUp;
@@ -60,7 +60,12 @@ namespace UnityEngine {
             }
             keyUp = null;
             while (destroyQueue.Count > 0) {
-                DestroyNow(destroyQueue[0]);
+                if (destroyQueue[0] is GameObject go) {
+                    DestroyNow(go);
+                }
+                else {
+                    destroyQueue[0].destroyed = true;
+                }
                 destroyQueue.RemoveAt(0);
             }
         }

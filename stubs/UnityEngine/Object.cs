@@ -29,7 +29,7 @@ namespace UnityEngine {
         }
 
         public static void Destroy(Object obj) {
-            EngineHost.destroyQueue.Add((GameObject)obj);
+            EngineHost.destroyQueue.Add(obj);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object {

@@ -116,7 +116,7 @@ namespace UnityEngine {
     /// <summary>
     /// Reads a file: or http URL at once; error holds what went wrong.
     /// </summary>
-    public class WWW {
+    public class WWW : IDisposable {
         public string error;
         public Texture2D texture;
 
@@ -129,6 +129,10 @@ namespace UnityEngine {
             catch (Exception e) {
                 error = e.Message;
             }
+        }
+
+        // The constructor has read the whole file or download, so nothing is left open.
+        public void Dispose() {
         }
     }
 
