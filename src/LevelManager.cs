@@ -9,10 +9,7 @@ public class LevelManager : MonoBehaviour {
     /// Defaults to 1 and selects the prefab "Levels/LeveEnviron" + n.
     /// </summary>
     private int CurLevel {
-        get {
-            var _level = PlayerPrefs.GetInt(CUR_LEVEL, 1);
-            return _level;
-        }
+        get { return PlayerPrefs.GetInt(CUR_LEVEL, 1); }
         set { PlayerPrefs.SetInt(CUR_LEVEL, value); }
     }
 
@@ -37,10 +34,10 @@ public class LevelManager : MonoBehaviour {
     /// draws levels at random.
     /// </summary>
     public bool HaveFinishAllLevel {
-        get { return HaveFinishMosetLevel >= levelNum; }
+        get { return HaveFinishMostLevel >= levelNum; }
     }
 
-    public int HaveFinishMosetLevel {
+    public int HaveFinishMostLevel {
         get { return PlayerPrefs.GetInt(HAVE_FINISH_MOSET_LEVEL, 0); }
         set { PlayerPrefs.SetInt(HAVE_FINISH_MOSET_LEVEL, value); }
     }
@@ -56,7 +53,7 @@ public class LevelManager : MonoBehaviour {
     }
     public int FAIL_TIME_LIMIT = 5;
 
-    public bool HaveOpenEaluatePanel {
+    public bool HaveOpenEvaluatePanel {
         get { return PlayerPrefs.GetInt(HAVE_OPEN_EVALUATE_PANEL, 0) == 1; }
         set {
             int openValue = value ? 1 : 0;
@@ -120,22 +117,22 @@ public class LevelManager : MonoBehaviour {
         if (!HaveFinishAllLevel) {
             // Finishing any level other than the next unfinished one moves CurLevel there without
             // advancing progress. With 3 finished and level 2 played, CurLevel becomes 4.
-            if (CurLevel != HaveFinishMosetLevel + 1) {
-                CurLevel = HaveFinishMosetLevel + 1;
+            if (CurLevel != HaveFinishMostLevel + 1) {
+                CurLevel = HaveFinishMostLevel + 1;
             }
             else {
                 // Finishing the next level advances both values, clamped at levelNum: with 3
                 // finished and level 4 played, CurLevel becomes 5 and progress 4. With levelNum 10
                 // and 9 finished, CurLevel stays 10 and the block below then draws a random level.
-                var _temp = CurLevel + 1;
-                CurLevel = _temp > levelNum ? levelNum : _temp;
-                HaveFinishMosetLevel++;
+                var nextLevel = CurLevel + 1;
+                CurLevel = nextLevel > levelNum ? levelNum : nextLevel;
+                HaveFinishMostLevel++;
             }
         }
 
         if (HaveFinishAllLevel) {
-            var tempLevel_2022528 = CurLevel;
-            while (CurLevel == tempLevel_2022528) {
+            var playedLevel = CurLevel;
+            while (CurLevel == playedLevel) {
                 // Int Random.Range excludes the upper bound, so this yields 1..levelNum and never
                 // the level just played.
                 CurLevel = Random.Range(1, levelNum + 1);

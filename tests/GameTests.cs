@@ -245,14 +245,14 @@ public class GameTests {
         var levels = LevelManager.Instance;
         levels.FinishLevel(false);
         Assert.Equal(2, PlayerPrefs.GetInt("CUR_LEVEL"));
-        Assert.Equal(1, levels.HaveFinishMosetLevel);
+        Assert.Equal(1, levels.HaveFinishMostLevel);
         // Another level than the next one brings CurLevel back to the next one only.
         PlayerPrefs.SetInt("CUR_LEVEL", 1);
         levels.FinishLevel(false);
         Assert.Equal(2, PlayerPrefs.GetInt("CUR_LEVEL"));
-        Assert.Equal(1, levels.HaveFinishMosetLevel);
+        Assert.Equal(1, levels.HaveFinishMostLevel);
         // The last level finishes all, and from then on each finish draws a different level.
-        levels.HaveFinishMosetLevel = 2;
+        levels.HaveFinishMostLevel = 2;
         PlayerPrefs.SetInt("CUR_LEVEL", 3);
         var drawn = new HashSet<int>();
         for (var round = 0; round < 30; round++) {
@@ -263,7 +263,7 @@ public class GameTests {
         }
         Assert.Equal(new[] { 1, 2, 3 }, drawn.OrderBy(level => level));
         Assert.True(levels.HaveFinishAllLevel);
-        Assert.Equal(3, levels.HaveFinishMosetLevel);
+        Assert.Equal(3, levels.HaveFinishMostLevel);
     }
 
     [Fact]
