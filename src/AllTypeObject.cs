@@ -11,9 +11,9 @@ public class AllTypeObject : ScriptableObject {
     /// This is a linear scan. The first entry with the id wins, and null means none matches.
     /// </summary>
     public ObjectDatas GetObjectDataById(int id) {
-        foreach (var objectDatae in objectDataList) {
-            if (objectDatae.id == id) {
-                return objectDatae;
+        foreach (var objectData in objectDataList) {
+            if (objectData.id == id) {
+                return objectData;
             }
         }
 

@@ -6,7 +6,7 @@ public class LanguageManager : MonoBehaviour {
     /// Stored in PlayerPrefs by enum name and defaults to TRADITIONCN when nothing is saved. A
     /// stored string that names no LanguageType member makes Enum.Parse throw.
     /// </summary>
-    public LanguageType curLanugageType {
+    public LanguageType curLanguageType {
         get {
             return (LanguageType)
                 System.Enum.Parse(typeof(LanguageType), PlayerPrefs.GetString(CUR_LANGUAGE_TYPE, "TRADITIONCN"));
@@ -75,7 +75,7 @@ public class LanguageManager : MonoBehaviour {
         }
 
         string returnStr;
-        switch (curLanugageType) {
+        switch (curLanguageType) {
             case LanguageType.ENGLISH:
                 returnStr = languageData.English;
                 break;
@@ -135,6 +135,6 @@ public class LanguageManager : MonoBehaviour {
     /// the new column on its next call.
     /// </summary>
     public void SetCurLanguage(LanguageType languageType) {
-        curLanugageType = languageType;
+        curLanguageType = languageType;
     }
 }
