@@ -90,7 +90,7 @@ public class GiftPackagePanel : MonoBehaviour
         isTimingAd = (NextAdTime - DateTime.Now).TotalSeconds > 0;
         giftTimeText.gameObject.SetActive(isTimingAd);
     }
-    public void OnClickAdButton(GameObject objs)
+    public void OnClickAdButton(GameObject obj)
     {
         //take ad to get diamond
         if (isTimingAd)

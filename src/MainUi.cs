@@ -18,7 +18,7 @@ public class MainUi : MonoBehaviour
     GameObject shopButton;
     GameObject giftPackageButton;
     Animation giftAnim;
-    GameObject achievetButton;
+    GameObject achieveButton;
     Text giftTimeText;
     Text playText;
     bool isTimingAdGift = false;
@@ -71,8 +71,8 @@ public class MainUi : MonoBehaviour
         shopButton = buttonsRoot.Find("shopButton").gameObject;
         UIEventListener.Get(shopButton).onClick = OnClickShopButton;
 
-        achievetButton = buttonsRoot.transform.Find("achieveButton").gameObject;
-        UIEventListener.Get(achievetButton).onClick = OnClickAchieve;
+        achieveButton = buttonsRoot.transform.Find("achieveButton").gameObject;
+        UIEventListener.Get(achieveButton).onClick = OnClickAchieve;
 
         giftPackageButton = buttonsRoot.Find("giftPackageButton").gameObject;
         UIEventListener.Get(giftPackageButton).onClick = OnClickGiftButton;
